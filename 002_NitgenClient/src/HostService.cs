@@ -1,0 +1,339 @@
+namespace NitgenClient
+{
+    using System;
+    using System.IO;
+    using System.Net;
+    using System.Net.NetworkInformation;
+    using System.ServiceModel;
+    using System.ServiceModel.Description;
+    using System.Windows.Forms;
+
+    public static class HostService
+    {
+        public static Scanner scanner;
+        private static ServiceHost sh;
+        public static int port = 9101;
+        public static int MatchThreshold = 14000;
+        public static string PathSeparator = @"\";
+        private static bool openSucceeded = false;
+        private static bool closeSucceed = false;
+
+        public static bool Start<TSerivce>(Uri baseAddress, ref string error)
+        {
+            bool isHttps = false;
+            if (baseAddress.ToString().ToLower().StartsWith("https"))
+            {
+                isHttps = true;
+            }
+
+            if (isHttps)
+            {
+                RemoveSSL();
+                if (BindSSL() == false)
+                {
+                    return false;
+                }
+            }
+
+            sh = new ServiceHost(typeof(TSerivce), baseAddress);
+            openSucceeded = false;
+            try
+            {
+                WebHttpBinding httpBinding = new WebHttpBinding()
+                {
+                    OpenTimeout = new TimeSpan(10, 15, 0),
+                    CloseTimeout = new TimeSpan(10, 15, 0),
+                    SendTimeout = new TimeSpan(10, 15, 0),
+                    ReceiveTimeout = new TimeSpan(10, 15, 0),
+                    MaxBufferPoolSize = 2147483647,
+                    MaxBufferSize = 2147483647,
+                    HostNameComparisonMode = HostNameComparisonMode.WeakWildcard,
+                    TransferMode = TransferMode.StreamedRequest,
+                    MaxReceivedMessageSize = 2147483647,
+                };
+
+                httpBinding.ReaderQuotas.MaxArrayLength = 2147483647;
+                httpBinding.ReaderQuotas.MaxStringContentLength = 2147483647;
+                httpBinding.ReaderQuotas.MaxBytesPerRead = 2147483647;
+                httpBinding.ReaderQuotas.MaxDepth = 2147483647;
+                httpBinding.ReaderQuotas.MaxNameTableCharCount = 2147483647; 
+
+                if (isHttps)
+                {
+                    httpBinding.Security.Mode = WebHttpSecurityMode.Transport;
+                }
+
+                WebHttpBehavior webHttpBehavior = new WebHttpBehavior();
+                sh.AddServiceEndpoint(typeof(INitgenService), httpBinding, "").Behaviors.Add(webHttpBehavior);
+
+                ServiceMetadataBehavior metadataBehavior = new ServiceMetadataBehavior();
+                if (isHttps)
+                {
+                    metadataBehavior = new ServiceMetadataBehavior
+                    {
+                        HttpGetEnabled = false,
+                        HttpsGetEnabled = true,
+                        MetadataExporter = { PolicyVersion = PolicyVersion.Policy15 }
+                    };
+                }
+                else
+                {
+                    metadataBehavior = new ServiceMetadataBehavior
+                    {
+                        HttpGetEnabled = true,
+                        MetadataExporter = { PolicyVersion = PolicyVersion.Policy15 }
+                    };
+                }
+                sh.Description.Behaviors.Add(metadataBehavior);
+                ServiceThrottlingBehavior throttlingBehavior = new ServiceThrottlingBehavior
+                {
+                    MaxConcurrentCalls = 2147483647,
+                    MaxConcurrentInstances = 2147483647,
+                    MaxConcurrentSessions = 2147483647
+                };
+                sh.Description.Behaviors.Add(throttlingBehavior);
+
+                sh.Description.Behaviors.Find<ServiceDebugBehavior>().IncludeExceptionDetailInFaults = true;
+                sh.Open();
+                openSucceeded = true;
+            }
+            catch (Exception ex)
+            {
+                openSucceeded = false;
+                error = ex.Message;
+            }
+            finally
+            {
+                if (openSucceeded == false)
+                {
+                    sh.Abort();
+                }
+            }
+
+            return (sh.State == CommunicationState.Opened);
+        }
+
+        public static bool Stop()
+        {
+            closeSucceed = false;
+
+            try
+            {
+                sh.Close();
+                closeSucceed = true;
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+            finally
+            {
+                try
+                {
+                    if (closeSucceed == false)
+                    {
+                        sh.Abort();
+                    }
+                }
+                catch (Exception)
+                {
+                }
+
+            }
+
+        }
+
+        public static void WriteLog(string log)
+        {
+            try
+            {
+                string strPath = Application.StartupPath + "\\NitgenClientService_Log";
+                string fileName = HostService.PathSeparator + System.DateTime.Now.ToString("yyyyMMddHH") + ".txt";
+                if (System.IO.Directory.Exists(strPath) == false)
+                {
+                    System.IO.Directory.CreateDirectory(strPath);
+                }
+                System.IO.File.AppendAllText(strPath + fileName, Environment.NewLine + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + "\t" + log);
+            }
+            catch
+            {
+            }
+        }
+      
+
+        public static string GetMacAddress()
+        {
+            try
+            {
+                string macAddress = "";
+                NetworkInterface[] nis = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces();
+                for (int i = 0; i < nis.Length; i++)
+                {
+                    NetworkInterface ni = nis[i];
+
+                    if (ni.NetworkInterfaceType == System.Net.NetworkInformation.NetworkInterfaceType.Ethernet && ni.OperationalStatus == OperationalStatus.Up)
+                    {
+                        macAddress = ni.GetPhysicalAddress().ToString().Trim().Replace(":", "");
+                        break;
+                    }
+                }
+
+                if (macAddress == "")
+                {
+                    macAddress = HostService.GetMacAddress2();
+                }
+
+                if (macAddress == "")
+                {
+                    macAddress = GetMacAddress1();
+                }
+
+                return macAddress;
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+
+        }
+
+        public static string GetMacAddress1()
+        {
+            try
+            {
+                System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher("Select * FROM Win32_NetworkAdapterConfiguration");
+                System.Management.ManagementObjectCollection objReturnCollection = searcher.Get();
+                string sMacAddress = string.Empty;
+                foreach (System.Management.ManagementObject objReturn in objReturnCollection)
+                {
+                    object oMacValue = objReturn["MacAddress"];
+                    if (oMacValue != null)
+                    {
+                        if (sMacAddress == string.Empty)
+                        {
+                            sMacAddress = oMacValue.ToString();
+                        }
+                        objReturn.Dispose();
+                    }
+                }
+                sMacAddress = sMacAddress.Replace(":", "");
+                return sMacAddress;
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+        }
+
+        public static string GetMacAddress2()
+        {
+            try
+            {
+                NetworkInterface[] oNetworkInterfaces = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces();
+                string sMacAddress = string.Empty;
+                foreach (System.Net.NetworkInformation.NetworkInterface adapter in oNetworkInterfaces)
+                {
+                    if (sMacAddress == string.Empty)
+                    {
+                        sMacAddress = adapter.GetPhysicalAddress().ToString().Trim().Replace(":", "");
+                    }
+
+                }
+                return sMacAddress;
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+
+        }
+   
+        public static string GetIPAddress()
+        {
+            IPHostEntry IPHost = Dns.GetHostByName(Dns.GetHostName());
+
+            IPAddress[] arr = IPHost.AddressList;
+
+            if (arr != null && arr.Length > 0)
+            {
+                return arr[0].ToString();
+            }
+            else
+            {
+                return "";
+            }
+
+        }
+
+      
+
+        #region SSL
+
+        private static bool RemoveSSL()
+        {
+            try
+            {
+                System.Diagnostics.Process process = new System.Diagnostics.Process();
+                process.StartInfo.FileName = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), @"netsh.exe");
+                process.StartInfo.Arguments = string.Format(@"http delete sslcert ipport=0.0.0.0:{0}", port);
+                process.Start();
+                process.WaitForExit();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                WriteLog("RemoveSSL.ex: " + ex.ToString());
+                return false;
+            }
+        }
+
+        private static bool BindSSL()
+        {
+            try
+            {
+                string certificate = GetApplicationDirPath() + "SSL.cer";
+                var _Certificate = new System.Security.Cryptography.X509Certificates.X509Certificate2(certificate);
+
+                System.Diagnostics.Process process = new System.Diagnostics.Process();
+                process.StartInfo.FileName = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), @"netsh.exe");
+                process.StartInfo.Arguments = string.Format(@"http add sslcert ipport=0.0.0.0:{0} certhash={1} appid={{{2}}}", port, _Certificate.Thumbprint, Guid.NewGuid().ToString());
+                process.Start();
+                process.WaitForExit();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                WriteLog("BindSSL.ex: " + ex.ToString());
+                return false;
+            }
+        }
+
+        #endregion SSL
+
+        public static string GetApplicationDirPath()
+        {
+            string path = "";
+            try
+            {
+                //for web
+                path = System.Web.HttpContext.Current.Server.MapPath(@"~/bin");
+            }
+            catch { }
+            //for windows application
+            try
+            {
+                path = Application.StartupPath;
+            }
+            catch { }
+
+
+            if (path.Trim().Length > 0 && path.EndsWith("/") == false)
+            {
+                path += "/";
+            }
+
+            return path;
+        }
+    }
+}
