@@ -1,0 +1,9 @@
+namespace UIDAILib
+{
+    public enum BiometricType
+    {
+        FMR,
+        FIR,
+        IIR
+    }
+}

@@ -1,0 +1,8 @@
+namespace UIDAILib
+{
+    public enum DataType
+    {
+        X,
+        P
+    }
+}

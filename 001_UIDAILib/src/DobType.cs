@@ -1,0 +1,9 @@
+namespace UIDAILib
+{
+    public enum DobType
+    {
+        V,
+        D,
+        A
+    }
+}

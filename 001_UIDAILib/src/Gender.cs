@@ -1,0 +1,9 @@
+namespace UIDAILib
+{
+    public enum Gender
+    {
+        M,
+        F,
+        T
+    }
+}

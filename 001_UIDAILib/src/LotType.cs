@@ -1,0 +1,8 @@
+namespace UIDAILib
+{
+    public enum LotType
+    {
+        G,
+        P
+    }
+}

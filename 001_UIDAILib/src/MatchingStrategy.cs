@@ -1,0 +1,8 @@
+namespace UIDAILib
+{
+    public enum MatchingStrategy
+    {
+        E,
+        P
+    }
+}

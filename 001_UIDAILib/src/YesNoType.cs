@@ -1,0 +1,8 @@
+namespace UIDAILib
+{
+    public enum YesNoType
+    {
+        y,
+        n
+    }
+}
