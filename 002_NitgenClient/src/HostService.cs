@@ -73,7 +73,6 @@ namespace NitgenClient
                     {
                         HttpGetEnabled = false,
                         HttpsGetEnabled = true,
-                        MetadataExporter = { PolicyVersion = PolicyVersion.Policy15 }
                     };
                 }
                 else
@@ -81,7 +80,6 @@ namespace NitgenClient
                     metadataBehavior = new ServiceMetadataBehavior
                     {
                         HttpGetEnabled = true,
-                        MetadataExporter = { PolicyVersion = PolicyVersion.Policy15 }
                     };
                 }
                 sh.Description.Behaviors.Add(metadataBehavior);
