@@ -58,9 +58,13 @@ namespace NITGEN.SDK.NBioBSP
                 string path = Environment.GetEnvironmentVariable(FingerVariable);
                 rawImage = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
                 imageQuality = rawImage.Length == Width * Height ? GetQuality(rawImage) : -1;
-                if (imageQuality >= quality || DateTime.Now >= end)
+                if (imageQuality >= quality)
                 {
-                    return imageQuality >= quality ? NONE : CAPTURE_TIMEOUT;
+                    return NONE;
+                }
+                if (DateTime.Now >= end)
+                {
+                    return CAPTURE_TIMEOUT;
                 }
                 Thread.Sleep(100);
             }
