@@ -28,6 +28,15 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void BiosHoldsItsBioElementsDirectly()
+        {
+            Bios bios = new Bios { bio = new List<Bio> { new Bio { type = BiometricType.FMR, posh = BiometricPosition.LEFT_INDEX, value = "AAEC" } } };
+
+            Assert.Equal("<Bios><Bio type=\"FMR\" posh=\"LEFT_INDEX\">AAEC</Bio></Bios>", new XMLUtils().Serialize(typeof(Bios), bios));
+            Assert.Equal("AAEC", Read<Bios>("<Bios><Bio type=\"FMR\" posh=\"LEFT_INDEX\">AAEC</Bio></Bios>").bio[0].value);
+        }
+
+        [Fact]
         public void AuthResIsReadFromXml()
         {
             AuthRes authRes = Read<AuthRes>("<AuthRes ret=\"y\" code=\"c1\" txn=\"t1\" err=\"\" ts=\"2026-12-11T10:00:00\" info=\"04{}\" />");

@@ -8,7 +8,7 @@ namespace UIDAILib
     [DataContract(Name = "Bios", Namespace = "")]
     public class Bios
     {
-        [XmlArray(ElementName = "Bio")]
+        [XmlElement(ElementName = "Bio")]
         [DataMember(EmitDefaultValue = true, Name = "bio")]
         public List<Bio> bio;
     }
