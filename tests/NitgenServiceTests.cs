@@ -143,16 +143,26 @@ namespace Security.Tests
             Assert.True(response.Status);
         }
 
-        [Fact]
-        public void OptionsAnswersTheCorsPreflight()
+        private WebResponse Preflight(string origin)
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(nitgenClient.BaseAddress + "capture");
             request.Method = "OPTIONS";
-            using (WebResponse response = request.GetResponse())
+            request.Headers["Origin"] = origin;
+            return request.GetResponse();
+        }
+
+        [Fact]
+        public void OptionsAnswersTheCorsPreflightOfAnAllowedOriginOnly()
+        {
+            using (WebResponse response = Preflight("http://localhost"))
             {
-                Assert.Equal("*", response.Headers["Access-Control-Allow-Origin"]);
+                Assert.Equal("http://localhost", response.Headers["Access-Control-Allow-Origin"]);
                 Assert.Equal("POST, GET, OPTIONS", response.Headers["Access-Control-Allow-Methods"]);
                 Assert.Equal("Content-Type", response.Headers["Access-Control-Allow-Headers"]);
+            }
+            using (WebResponse response = Preflight("http://elsewhere.example"))
+            {
+                Assert.Null(response.Headers["Access-Control-Allow-Origin"]);
             }
         }
 

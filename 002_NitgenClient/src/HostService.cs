@@ -1,6 +1,7 @@
 namespace NitgenClient
 {
     using System;
+    using System.Configuration;
     using System.IO;
     using System.Net;
     using System.Net.NetworkInformation;
@@ -15,6 +16,7 @@ namespace NitgenClient
         public static int port = 9101;
         public static int MatchThreshold = 14000;
         public static string PathSeparator = @"\";
+        public static string[] AllowedOrigins = ConfigurationManager.AppSettings["AllowedOrigins"].Split(',');
         private static bool openSucceeded = false;
         private static bool closeSucceed = false;
 

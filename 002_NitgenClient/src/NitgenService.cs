@@ -18,7 +18,11 @@ namespace NitgenClient
         private OutgoingWebResponseContext response;
         public void GetOptions()
         {
-            WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");
+            string origin = WebOperationContext.Current.IncomingRequest.Headers["Origin"];
+            if (HostService.AllowedOrigins.Contains(origin))
+            {
+                WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", origin);
+            }
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Methods", "POST, GET, OPTIONS");
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Headers", "Content-Type");
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Max-Age", "2147483647");
