@@ -60,5 +60,14 @@ namespace Security.Tests
             Assert.Equal("ಅನಿಲ್", kycRes.uidData.lData.name);
             Assert.Equal("/9j/4AAQ", kycRes.uidData.pht);
         }
+
+        [Fact]
+        public void RespIsReadWithItsRet()
+        {
+            Resp resp = Read<Resp>("<Resp status=\"0\" ko=\"KUA\" ret=\"Y\" code=\"c3\" txn=\"t3\"><kycRes>AAEC</kycRes></Resp>");
+
+            Assert.Equal("Y", resp.ret);
+            Assert.Equal(new byte[] { 0, 1, 2 }, resp.kycRes);
+        }
     }
 }

@@ -37,6 +37,6 @@ namespace UIDAILib
 
         [XmlAttribute(DataType = "string")]
         [DataMember(EmitDefaultValue = true, Name = "ret")]
-        private string ret;
+        public string ret;
     }
 }
