@@ -47,18 +47,18 @@ namespace NitgenClient
                     CloseTimeout = new TimeSpan(10, 15, 0),
                     SendTimeout = new TimeSpan(10, 15, 0),
                     ReceiveTimeout = new TimeSpan(10, 15, 0),
-                    MaxBufferPoolSize = 2147483647,
-                    MaxBufferSize = 2147483647,
+                    MaxBufferPoolSize = int.MaxValue,
+                    MaxBufferSize = int.MaxValue,
                     HostNameComparisonMode = HostNameComparisonMode.WeakWildcard,
                     TransferMode = TransferMode.StreamedRequest,
-                    MaxReceivedMessageSize = 2147483647,
+                    MaxReceivedMessageSize = int.MaxValue,
                 };
 
-                httpBinding.ReaderQuotas.MaxArrayLength = 2147483647;
-                httpBinding.ReaderQuotas.MaxStringContentLength = 2147483647;
-                httpBinding.ReaderQuotas.MaxBytesPerRead = 2147483647;
-                httpBinding.ReaderQuotas.MaxDepth = 2147483647;
-                httpBinding.ReaderQuotas.MaxNameTableCharCount = 2147483647; 
+                httpBinding.ReaderQuotas.MaxArrayLength = int.MaxValue;
+                httpBinding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
+                httpBinding.ReaderQuotas.MaxBytesPerRead = int.MaxValue;
+                httpBinding.ReaderQuotas.MaxDepth = int.MaxValue;
+                httpBinding.ReaderQuotas.MaxNameTableCharCount = int.MaxValue; 
 
                 if (isHttps)
                 {
@@ -68,7 +68,7 @@ namespace NitgenClient
                 WebHttpBehavior webHttpBehavior = new WebHttpBehavior();
                 sh.AddServiceEndpoint(typeof(INitgenService), httpBinding, "").Behaviors.Add(webHttpBehavior);
 
-                ServiceMetadataBehavior metadataBehavior = new ServiceMetadataBehavior();
+                ServiceMetadataBehavior metadataBehavior;
                 if (isHttps)
                 {
                     metadataBehavior = new ServiceMetadataBehavior
@@ -87,9 +87,9 @@ namespace NitgenClient
                 sh.Description.Behaviors.Add(metadataBehavior);
                 ServiceThrottlingBehavior throttlingBehavior = new ServiceThrottlingBehavior
                 {
-                    MaxConcurrentCalls = 2147483647,
-                    MaxConcurrentInstances = 2147483647,
-                    MaxConcurrentSessions = 2147483647
+                    MaxConcurrentCalls = int.MaxValue,
+                    MaxConcurrentInstances = int.MaxValue,
+                    MaxConcurrentSessions = int.MaxValue
                 };
                 sh.Description.Behaviors.Add(throttlingBehavior);
 
