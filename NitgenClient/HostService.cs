@@ -18,9 +18,9 @@ namespace NitgenClient
         public static string PathSeparator = @"\";
         public static string[] AllowedOrigins = ConfigurationManager.AppSettings["AllowedOrigins"].Split(',');
         private static bool openSucceeded = false;
-        private static bool closeSucceed = false;
+        private static bool closeSucceeded = false;
 
-        public static bool Start<TSerivce>(Uri baseAddress, ref string error)
+        public static bool Start<TService>(Uri baseAddress, ref string error)
         {
             bool isHttps = false;
             if (baseAddress.ToString().ToLower().StartsWith("https"))
@@ -37,7 +37,7 @@ namespace NitgenClient
                 }
             }
 
-            sh = new ServiceHost(typeof(TSerivce), baseAddress);
+            sh = new ServiceHost(typeof(TService), baseAddress);
             openSucceeded = false;
             try
             {
@@ -115,12 +115,12 @@ namespace NitgenClient
 
         public static bool Stop()
         {
-            closeSucceed = false;
+            closeSucceeded = false;
 
             try
             {
                 sh.Close();
-                closeSucceed = true;
+                closeSucceeded = true;
                 return true;
             }
             catch
@@ -131,7 +131,7 @@ namespace NitgenClient
             {
                 try
                 {
-                    if (closeSucceed == false)
+                    if (closeSucceeded == false)
                     {
                         sh.Abort();
                     }
@@ -181,12 +181,12 @@ namespace NitgenClient
 
                 if (macAddress == "")
                 {
-                    macAddress = HostService.GetMacAddress2();
+                    macAddress = HostService.GetFirstAdapterMacAddress();
                 }
 
                 if (macAddress == "")
                 {
-                    macAddress = GetMacAddress1();
+                    macAddress = GetMacAddressFromWmi();
                 }
 
                 return macAddress;
@@ -198,7 +198,7 @@ namespace NitgenClient
 
         }
 
-        public static string GetMacAddress1()
+        public static string GetMacAddressFromWmi()
         {
             try
             {
@@ -226,7 +226,7 @@ namespace NitgenClient
             }
         }
 
-        public static string GetMacAddress2()
+        public static string GetFirstAdapterMacAddress()
         {
             try
             {
