@@ -146,21 +146,21 @@ namespace NitgenClient
                 string errorDescription = "";
 
                 byte[] rawImage = null;
-                byte[] BMPImage = null;
+                byte[] bmpImage = null;
                 byte[] isoBuffer = null;
                 byte[] isoImageBuffer = null;
                 byte[] wsqImageBuffer = null;
                 int quality = 0;
                 int nfiq = 0;
 
-                int errorCode = HostService.scanner.Capture(req.Quality, req.TimeOut * 1000, ref errorDescription, ref rawImage, ref BMPImage, ref quality, ref nfiq, ref isoBuffer, ref isoImageBuffer, ref wsqImageBuffer);
+                int errorCode = HostService.scanner.Capture(req.Quality, req.TimeOut * 1000, ref errorDescription, ref rawImage, ref bmpImage, ref quality, ref nfiq, ref isoBuffer, ref isoImageBuffer, ref wsqImageBuffer);
                 response.ErrorCode = errorCode.ToString();
                 response.ErrorDescription = errorDescription;
 
                 if (errorCode == 0)
                 {
                     response.RawData = HostService.scanner.BytesToBase64EncodedString(rawImage);
-                    response.BitmapData = HostService.scanner.BytesToBase64EncodedString(BMPImage);
+                    response.BitmapData = HostService.scanner.BytesToBase64EncodedString(bmpImage);
                     response.IsoTemplate = HostService.scanner.BytesToBase64EncodedString(isoBuffer);
                     response.IsoImage = HostService.scanner.BytesToBase64EncodedString(isoImageBuffer);
                     response.WsqImage = HostService.scanner.BytesToBase64EncodedString(wsqImageBuffer);
@@ -222,7 +222,7 @@ namespace NitgenClient
                 }
                 string errorDescription = "";
                 int errorCode = 0;
-                int num2 = 0;
+                int score = 0;
 
                 string[] galleryTemplateArray = req.GalleryTemplate.Split(',');
                 if (galleryTemplateArray.Length > 10)
@@ -242,8 +242,8 @@ namespace NitgenClient
                         return response;
                     }
 
-                    errorCode = HostService.scanner.MatchISO(req.ProbTemplate, galleryTemplateArray[i], ref errorDescription, ref num2);
-                    HostService.WriteLog("HostService.MatchThreshold::" + HostService.MatchThreshold + "num2" + num2 + "errorDescription" + errorDescription);
+                    errorCode = HostService.scanner.MatchISO(req.ProbTemplate, galleryTemplateArray[i], ref errorDescription, ref score);
+                    HostService.WriteLog("HostService.MatchThreshold::" + HostService.MatchThreshold + "num2" + score + "errorDescription" + errorDescription);
                     if (errorCode != 0)
                     {
                         break;
@@ -310,7 +310,7 @@ namespace NitgenClient
                 }
                 string errorDescription = "";
                 int errorCode = 0;
-                int num2 = 0;
+                int score = 0;
 
                 string[] galleryTemplateArray = req.GalleryTemplate.Split(',');
                 if (galleryTemplateArray.Length > 10)
@@ -320,11 +320,11 @@ namespace NitgenClient
                     return response;
                 }
 
-                NitgenResponse iresponse = this.Capture(req);
-                if (iresponse.ErrorCode != "0")
+                NitgenResponse captureResponse = this.Capture(req);
+                if (captureResponse.ErrorCode != "0")
                 {
-                    response.ErrorCode = iresponse.ErrorCode;
-                    response.ErrorDescription = iresponse.ErrorDescription;
+                    response.ErrorCode = captureResponse.ErrorCode;
+                    response.ErrorDescription = captureResponse.ErrorDescription;
                     return response;
                 }
 
@@ -337,7 +337,7 @@ namespace NitgenClient
                         response.ErrorDescription = "Invalid Parameters";
                         return response;
                     }
-                    errorCode = HostService.scanner.MatchISO(iresponse.IsoTemplate, galleryTemplateArray[i], ref errorDescription, ref num2);
+                    errorCode = HostService.scanner.MatchISO(captureResponse.IsoTemplate, galleryTemplateArray[i], ref errorDescription, ref score);
                     if (errorCode != 0)
                     {
                         break;
